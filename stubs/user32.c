@@ -55,7 +55,7 @@ static Display *display(void)
 
 static KeySym keysym(int vk)
 {
-    if ((vk >= 0x30 && vk <= 0x39))
+    if (vk >= 0x30 && vk <= 0x39)
         return XK_0 + (vk - 0x30);
     if (vk >= 0x41 && vk <= 0x5A)
         return XK_a + (vk - 0x41);
