@@ -311,160 +311,163 @@ namespace HPProgrammableKeyAppLoader
                 {
                     try
                     {
-                        Log.Info(path);
-                        int nError = ExecuteProgram(path, verb, argument, isShell);
-                        if (nError == 0)
+                        try
                         {
-                            stateList.Add(ActionState.State(guid, ActionState.StateCode.SUCCESS));
-                        }
-                    }
-                    catch (Win32Exception ex)
-                    {
-                        Log.InfoFormat("Open: Message [{0}], NativeErrorCode [{1}]", ex.Message, ex.NativeErrorCode);
-                        // Suppression covers every Win32 error handled below. Other exceptions are
-                        // still shown and reported.
-                        if (this.supressErrorReporting)
-                        {
-                            return;
-                        }
-
-                        // A protocol gets a message with the unescaped name and APP_NOT_FOUND.
-                        // Other types get one retry with an empty verb. An exception thrown by
-                        // that retry, or by the Open With launch, is not caught by the Exception
-                        // handler below and faults the task.
-                        if (ex.NativeErrorCode == 1155 /* ERROR_NO_ASSOCIATION */)
-                        {
-                            // This can happen for installed Win32 protocol apps.
-                            if (aType == ActionType.Protocol)
+                            Log.Info(path);
+                            int nError = ExecuteProgram(path, verb, argument, isShell);
+                            if (nError == 0)
                             {
-                                string errMsg = Localization.Locale.CurrentLocale.ID_HP_PK_NOT_FOUND;
-                                string appname = String.Empty;
-
-                                try
-                                {
-                                    // To get app name, need to unescape unicode.
-                                    appname = System.Text.RegularExpressions.Regex.Unescape(appName);
-                                }
-                                catch (Exception e)
-                                {
-                                    appname = appName;
-                                    Log.ErrorFormat("Exception [{0}]", e.Message);
-                                }
-
-                                errMsg = string.Format(errMsg, appname);
-                                string messageHeader = Localization.Locale.CurrentLocale.ID_MESSAGE_BOX_TITLE;
-                                ShowMessageBox(errMsg, messageHeader);
-
-                                stateList.Add(ActionState.State(guid, ActionState.StateCode.APP_NOT_FOUND));
+                                stateList.Add(ActionState.State(guid, ActionState.StateCode.SUCCESS));
                             }
-                            else
+                        }
+                        catch (Win32Exception ex)
+                        {
+                            Log.InfoFormat("Open: Message [{0}], NativeErrorCode [{1}]", ex.Message, ex.NativeErrorCode);
+                            // Suppression covers every Win32 error handled below. Other exceptions are
+                            // still shown and reported.
+                            if (this.supressErrorReporting)
                             {
-                                // Retry with the default verb.
-                                int nExecError = ExecuteProgram(path, "", argument, isShell);
+                                return;
+                            }
+
+                            // A protocol gets a message with the unescaped name and APP_NOT_FOUND.
+                            // Other types get one retry with an empty verb. An exception thrown by
+                            // that retry, or by the Open With launch, goes to the Exception handler
+                            // below.
+                            if (ex.NativeErrorCode == 1155 /* ERROR_NO_ASSOCIATION */)
+                            {
+                                // This can happen for installed Win32 protocol apps.
+                                if (aType == ActionType.Protocol)
+                                {
+                                    string errMsg = Localization.Locale.CurrentLocale.ID_HP_PK_NOT_FOUND;
+                                    string appname = String.Empty;
+
+                                    try
+                                    {
+                                        // To get app name, need to unescape unicode.
+                                        appname = System.Text.RegularExpressions.Regex.Unescape(appName);
+                                    }
+                                    catch (Exception e)
+                                    {
+                                        appname = appName;
+                                        Log.ErrorFormat("Exception [{0}]", e.Message);
+                                    }
+
+                                    errMsg = string.Format(errMsg, appname);
+                                    string messageHeader = Localization.Locale.CurrentLocale.ID_MESSAGE_BOX_TITLE;
+                                    ShowMessageBox(errMsg, messageHeader);
+
+                                    stateList.Add(ActionState.State(guid, ActionState.StateCode.APP_NOT_FOUND));
+                                }
+                                else
+                                {
+                                    // Retry with the default verb.
+                                    int nExecError = ExecuteProgram(path, "", argument, isShell);
+                                    if (nExecError == 0)
+                                    {
+                                        stateList.Add(ActionState.State(guid, ActionState.StateCode.SUCCESS));
+                                    }
+                                }
+                            }
+                            //Any Unassociated file is presented with Open With dialog
+                            else if (ex.NativeErrorCode == -2147221003 && aType == ActionType.File)
+                            {
+                                // SUCCESS here means the Open With dialog was started, not that the
+                                // user picked an app.
+                                int nExecError = ExecuteProgram(@"rundll32.exe", null, @"shell32,OpenAs_RunDLL " + path, isShell);
                                 if (nExecError == 0)
                                 {
                                     stateList.Add(ActionState.State(guid, ActionState.StateCode.SUCCESS));
                                 }
                             }
-                        }
-                        //Any Unassociated file is presented with Open With dialog
-                        else if (ex.NativeErrorCode == -2147221003 && aType == ActionType.File)
-                        {
-                            // SUCCESS here means the Open With dialog was started, not that the
-                            // user picked an app.
-                            int nExecError = ExecuteProgram(@"rundll32.exe", null, @"shell32,OpenAs_RunDLL " + path, isShell);
-                            if (nExecError == 0)
-                            {
-                                stateList.Add(ActionState.State(guid, ActionState.StateCode.SUCCESS));
-                            }
-                        }
 
-                        //Show notification for invalid path - App, Website, File or Folder
-                        else if (ex.NativeErrorCode == 2/* File not Found*/ || ex.NativeErrorCode == 3/*Path not found */)
-                        {
-                            Log.ErrorFormat("Open: Message [{0}], NativeErrorCode [{1}] File [{2}] [{3}]", ex.Message, ex.NativeErrorCode,
-                                                 System.IO.Path.GetFileName(path),aType);
-                            string errMsg;
-                            if (aType == ActionType.Application)
+                            //Show notification for invalid path - App, Website, File or Folder
+                            else if (ex.NativeErrorCode == 2/* File not Found*/ || ex.NativeErrorCode == 3/*Path not found */)
                             {
-                                // Only these two app ids get the not-installed message. Any other
-                                // app gets the missing-install-location message.
-                                if((path == @"shell:AppsFolder\AD2F1837.HPProgrammableKey_v10z8vjag6ke6!App") ||
-                                    (path == @"shell:AppsFolder\AD2F1837.myHP_v10z8vjag6ke6!App"))
+                                Log.ErrorFormat("Open: Message [{0}], NativeErrorCode [{1}] File [{2}] [{3}]", ex.Message, ex.NativeErrorCode,
+                                                     System.IO.Path.GetFileName(path),aType);
+                                string errMsg;
+                                if (aType == ActionType.Application)
                                 {
-                                    errMsg = Localization.Locale.CurrentLocale.ID_HP_PK_NOT_FOUND;
+                                    // Only these two app ids get the not-installed message. Any other
+                                    // app gets the missing-install-location message.
+                                    if((path == @"shell:AppsFolder\AD2F1837.HPProgrammableKey_v10z8vjag6ke6!App") ||
+                                        (path == @"shell:AppsFolder\AD2F1837.myHP_v10z8vjag6ke6!App"))
+                                    {
+                                        errMsg = Localization.Locale.CurrentLocale.ID_HP_PK_NOT_FOUND;
+                                    }
+                                    else
+                                    {
+                                        errMsg = Localization.Locale.CurrentLocale.ID_WIN32_APP_NOT_FOUND;
+                                    }
+
+                                    stateList.Add(ActionState.State(guid, ActionState.StateCode.APP_NOT_FOUND));
+                                }
+                                else if (aType == ActionType.File)
+                                {
+                                    errMsg = Localization.Locale.CurrentLocale.ID_FILE_NOT_FOUND;
+                                    stateList.Add(ActionState.State(guid, ActionState.StateCode.FILE_NOT_FOUND));
+                                }
+
+                                else if (aType == ActionType.Website)
+                                {
+                                    errMsg = Localization.Locale.CurrentLocale.ID_WEBSITE_NOT_FOUND;
+                                    stateList.Add(ActionState.State(guid, ActionState.StateCode.WEBSITE_NOT_FOUND));
+                                }
+
+                                else if (aType == ActionType.Folder)
+                                {
+                                    errMsg = Localization.Locale.CurrentLocale.ID_FOLDER_NOT_FOUND;
+                                    stateList.Add(ActionState.State(guid, ActionState.StateCode.FOLDER_NOT_FOUND));
                                 }
                                 else
                                 {
-                                    errMsg = Localization.Locale.CurrentLocale.ID_WIN32_APP_NOT_FOUND;
+                                    // Protocols reach this branch and are reported as SUCCESS with no
+                                    // message box.
+                                    stateList.Add(ActionState.State(guid, ActionState.StateCode.SUCCESS));
+                                    return;
+                                }
+                                // On failure appName keeps its raw value.
+                                try
+                                {
+                                    // To get app name, need to unescape unicode.
+                                    appName = System.Text.RegularExpressions.Regex.Unescape(appName);
+                                }
+                                catch (Exception e)
+                                {
+                                    Log.ErrorFormat("Exception [{0}]", e.Message);
                                 }
 
-                                stateList.Add(ActionState.State(guid, ActionState.StateCode.APP_NOT_FOUND));
+                                errMsg = String.Format(errMsg, appName);
+                                string messageHeader = Localization.Locale.CurrentLocale.ID_MESSAGE_BOX_TITLE;
+
+                                ShowMessageBox(errMsg, messageHeader);
+
                             }
-                            else if (aType == ActionType.File)
+                            else if (ex.NativeErrorCode != 1223 /* ERROR CANCELLED*/)
                             {
-                                errMsg = Localization.Locale.CurrentLocale.ID_FILE_NOT_FOUND;
-                                stateList.Add(ActionState.State(guid, ActionState.StateCode.FILE_NOT_FOUND));
+                                // Reached for every code except 1223, the cancelled case, which shows
+                                // nothing and adds no state.
+                                Log.ErrorFormat("Open: Message [{0}], NativeErrorCode [{1}] File [{2}]", ex.Message, ex.NativeErrorCode,
+                                                     System.IO.Path.GetFileName(path));
+
+                                string errMsg = Localization.Locale.CurrentLocale.ID_GENERIC_MESSAGE;
+                                string messageHeader = Localization.Locale.CurrentLocale.ID_MESSAGE_BOX_TITLE;
+                                string systemInfo = Localization.Locale.CurrentLocale.ID_SYSTEM_INFORMATION;
+                                // The error text from Windows is appended under the system-information
+                                // heading.
+                                string windowsMessage = ex.Message;
+                                ShowMessageBox(errMsg, messageHeader, windowsMessage, systemInfo);
+
+                                stateList.Add(ActionState.State(guid, ActionState.StateCode.SYSTEM_ERROR));
                             }
-
-                            else if (aType == ActionType.Website)
-                            {
-                                errMsg = Localization.Locale.CurrentLocale.ID_WEBSITE_NOT_FOUND;
-                                stateList.Add(ActionState.State(guid, ActionState.StateCode.WEBSITE_NOT_FOUND));
-                            }
-
-                            else if (aType == ActionType.Folder)
-                            {
-                                errMsg = Localization.Locale.CurrentLocale.ID_FOLDER_NOT_FOUND;
-                                stateList.Add(ActionState.State(guid, ActionState.StateCode.FOLDER_NOT_FOUND));
-                            }
-                            else
-                            {
-                                // Protocols reach this branch and are reported as SUCCESS with no
-                                // message box.
-                                stateList.Add(ActionState.State(guid, ActionState.StateCode.SUCCESS));
-                                return;
-                            }
-                            // On failure appName keeps its raw value.
-                            try
-                            {
-                                // To get app name, need to unescape unicode.
-                                appName = System.Text.RegularExpressions.Regex.Unescape(appName);
-                            }
-                            catch (Exception e)
-                            {
-                                Log.ErrorFormat("Exception [{0}]", e.Message);
-                            }
-
-                            errMsg = String.Format(errMsg, appName);
-                            string messageHeader = Localization.Locale.CurrentLocale.ID_MESSAGE_BOX_TITLE;
-
-                            ShowMessageBox(errMsg, messageHeader);
-
-                        }
-                        else if (ex.NativeErrorCode != 1223 /* ERROR CANCELLED*/)
-                        {
-                            // Reached for every code except 1223, the cancelled case, which shows
-                            // nothing and adds no state.
-                            Log.ErrorFormat("Open: Message [{0}], NativeErrorCode [{1}] File [{2}]", ex.Message, ex.NativeErrorCode,
-                                                 System.IO.Path.GetFileName(path));
-
-                            string errMsg = Localization.Locale.CurrentLocale.ID_GENERIC_MESSAGE;
-                            string messageHeader = Localization.Locale.CurrentLocale.ID_MESSAGE_BOX_TITLE;
-                            string systemInfo = Localization.Locale.CurrentLocale.ID_SYSTEM_INFORMATION;
-                            // The error text from Windows is appended under the system-information
-                            // heading.
-                            string windowsMessage = ex.Message;
-                            ShowMessageBox(errMsg, messageHeader, windowsMessage, systemInfo);
-
-                            stateList.Add(ActionState.State(guid, ActionState.StateCode.SYSTEM_ERROR));
                         }
                     }
                     catch (Exception ex)
                     {
                         Log.ErrorFormat("Open: Message [{0}], File [{1}]", ex.Message, System.IO.Path.GetFileName(path));
                         // Failures that are not Win32 errors, for example an empty path, report
-                        // ACTION_FAILED even when -S is set.
+                        // ACTION_FAILED even when -S is set, as do failed retries.
                         string errMsg = Localization.Locale.CurrentLocale.ID_CREATE_PROC_FAIL;
                         errMsg = string.Format(errMsg, appName);
                         string messageHeader = Localization.Locale.CurrentLocale.ID_MESSAGE_BOX_TITLE;
