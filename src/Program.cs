@@ -105,7 +105,7 @@ namespace HPProgrammableKeyAppLoader
 
         void ExecuteParams(string[] args)
         {
-            List<ActionState> stateList = new List<ActionState>();
+            SynchronizedCollection<ActionState> stateList = new SynchronizedCollection<ActionState>();
 
             // Each flag reads the values after it and moves i past them. The loop's own increment
             // then lands on the next flag.
@@ -302,7 +302,7 @@ namespace HPProgrammableKeyAppLoader
         /// <summary>
         /// Executes a program on launch
         /// </summary>
-        void LaunchAction(ActionType aType, List<ActionState> stateList, string guid, string path, string argument, string appName, bool isShell = true, string verb = "open")
+        void LaunchAction(ActionType aType, SynchronizedCollection<ActionState> stateList, string guid, string path, string argument, string appName, bool isShell = true, string verb = "open")
         {
             // Runs on the thread pool. The action's state is added when the task finishes, and any
             // message box shown here holds the task until dismissed.
@@ -478,7 +478,7 @@ namespace HPProgrammableKeyAppLoader
             );
         }
 
-        void SetTextToClipboard(List<ActionState> stateList, string guid, string textToClipboard)
+        void SetTextToClipboard(SynchronizedCollection<ActionState> stateList, string guid, string textToClipboard)
         {
             try
             {
@@ -562,7 +562,7 @@ namespace HPProgrammableKeyAppLoader
         /// <param name="stateList"></param>
         /// <param name="guid"></param>
         /// <param name="keySeq"></param>
-        void ExecuteKeySequence(List<ActionState> stateList, string guid, string keySeq)
+        void ExecuteKeySequence(SynchronizedCollection<ActionState> stateList, string guid, string keySeq)
         {
             try
             {
