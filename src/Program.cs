@@ -286,9 +286,8 @@ namespace HPProgrammableKeyAppLoader
                 }
                 myProcess.Start();
 
-                // The caller records SUCCESS only when this is 0. Otherwise the action gets no
-                // entry in the state list.
-                return Marshal.GetLastWin32Error();
+                // Start throws on failure, so the caller records SUCCESS for this 0.
+                return 0;
             }
             catch
             {
