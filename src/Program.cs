@@ -270,21 +270,23 @@ namespace HPProgrammableKeyAppLoader
             Log.Info("Path [" + path + "], verb [" + verb + "], argument [" + argument + "], isShell [" + isShell.ToString() + "]");
             try
             {
-                Process myProcess = new Process();
-                if (isShell)
+                using (Process myProcess = new Process())
                 {
-                    myProcess.StartInfo.UseShellExecute = true;
+                    if (isShell)
+                    {
+                        myProcess.StartInfo.UseShellExecute = true;
+                    }
+                    if (verb != null)
+                    {
+                        myProcess.StartInfo.Verb = verb;
+                    }
+                    myProcess.StartInfo.FileName = path;
+                    if (argument != null)
+                    {
+                        myProcess.StartInfo.Arguments = argument;
+                    }
+                    myProcess.Start();
                 }
-                if (verb != null)
-                {
-                    myProcess.StartInfo.Verb = verb;
-                }
-                myProcess.StartInfo.FileName = path;
-                if (argument != null)
-                {
-                    myProcess.StartInfo.Arguments = argument;
-                }
-                myProcess.Start();
 
                 // Start throws on failure, so the caller records SUCCESS for this 0.
                 return 0;
