@@ -92,7 +92,7 @@ namespace HPProgrammableKeyAppLoader
             byte[] UTF8data = Encoding.UTF8.GetBytes(strData);
             foreach (var TempByte in UTF8data)
             {
-                Console.WriteLine((int)TempByte);
+                Console.WriteLine(TempByte);
             }
             Console.Out.Flush();
         }
