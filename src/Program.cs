@@ -156,7 +156,6 @@ namespace HPProgrammableKeyAppLoader
                             if (launchParamPresent) // If we have parameter flag, shift to get application name.
                             {
                                 parametersToLaunch = args[i + 4];
-                                path = args[i + 2];
                                 appNameToLog = args[i + 5];
                             }
                             LaunchAction(ActionType.Application, stateList, args[i + 1], path, parametersToLaunch, appNameToLog, true);
