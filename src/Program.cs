@@ -340,20 +340,20 @@ namespace HPProgrammableKeyAppLoader
                                 if (aType == ActionType.Protocol)
                                 {
                                     string errMsg = Localization.Locale.CurrentLocale.ID_HP_PK_NOT_FOUND;
-                                    string appname = String.Empty;
+                                    string unescapedAppName = String.Empty;
 
                                     try
                                     {
                                         // To get app name, need to unescape unicode.
-                                        appname = System.Text.RegularExpressions.Regex.Unescape(appName);
+                                        unescapedAppName = System.Text.RegularExpressions.Regex.Unescape(appName);
                                     }
                                     catch (Exception e)
                                     {
-                                        appname = appName;
+                                        unescapedAppName = appName;
                                         Log.ErrorFormat("Exception [{0}]", e.Message);
                                     }
 
-                                    errMsg = string.Format(errMsg, appname);
+                                    errMsg = string.Format(errMsg, unescapedAppName);
                                     string messageHeader = Localization.Locale.CurrentLocale.ID_MESSAGE_BOX_TITLE;
                                     ShowMessageBox(errMsg, messageHeader);
 
