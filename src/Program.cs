@@ -492,10 +492,10 @@ namespace HPProgrammableKeyAppLoader
                         System.Windows.Forms.Clipboard.SetText(inputText);
                         // Waits up to 60 seconds for the pressed key to be released before sending
                         // Ctrl+V.
-                        HPProgrammableKey.InputKeySequence.IKeyboardInputGenerator hp = new HPProgrammableKey.InputKeySequence.KeyboardInputGenerator();
+                        HPProgrammableKey.InputKeySequence.IKeyboardInputGenerator inputGenerator = new HPProgrammableKey.InputKeySequence.KeyboardInputGenerator();
                         // Wait for ideal key 60 seconds (a minute)
                         // Execute the desired key combination and block thread for execution. Exception thrown applicable.
-                        hp.WaitForPriorKeyRelease(60 * 1000).ExecuteKeySequence(
+                        inputGenerator.WaitForPriorKeyRelease(60 * 1000).ExecuteKeySequence(
                             HPProgrammableKey.InputKeySequence.Native.VirtualKeys.Control,
                             HPProgrammableKey.InputKeySequence.Native.VirtualKeys.V);
                         stateList.Add(ActionState.State(guid, ActionState.StateCode.SUCCESS));
@@ -572,10 +572,10 @@ namespace HPProgrammableKeyAppLoader
                     {
                         // Same 60-second wait for key release as for pasted text, then the
                         // sequence is sent.
-                        HPProgrammableKey.InputKeySequence.IKeyboardInputGenerator hp = new HPProgrammableKey.InputKeySequence.KeyboardInputGenerator();
+                        HPProgrammableKey.InputKeySequence.IKeyboardInputGenerator inputGenerator = new HPProgrammableKey.InputKeySequence.KeyboardInputGenerator();
                         // Wait for ideal key 60 seconds (a minute)
                         // Execute the desired key combination and block thread for execution. Exception thrown applicable.
-                        hp.WaitForPriorKeyRelease(60*1000).ExecuteKeySequence(keySeq);
+                        inputGenerator.WaitForPriorKeyRelease(60*1000).ExecuteKeySequence(keySeq);
                         stateList.Add(ActionState.State(guid, ActionState.StateCode.SUCCESS));
                     }
                     catch(Exception ex)
