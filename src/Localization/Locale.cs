@@ -5,7 +5,7 @@ namespace HPProgrammableKeyAppLoader.Localization
 {
     class Locale
     {
-        static Object _currentLocale;
+        static Locale _currentLocale;
 
         public static Locale CurrentLocale
         {
@@ -17,7 +17,7 @@ namespace HPProgrammableKeyAppLoader.Localization
                 {
                     GetLocale();
                 }
-                return _currentLocale as Locale;
+                return _currentLocale;
             }
 
             private set
