@@ -14,9 +14,7 @@ namespace HPProgrammableKeyAppLoader
         {
             // FindExecutable writes the executable path here, with room for 1024 characters.
             StringBuilder getExeName = new StringBuilder(1024);
-            IntPtr value = IntPtr.Zero;
-
-            value = FindExecutableA(pv_strFilename, String.Empty, getExeName);
+            IntPtr value = FindExecutableA(pv_strFilename, String.Empty, getExeName);
             // Return values of 32 and above count as success. The file must also exist, so folders
             // and URLs yield an empty name.
             if (value.ToInt64() >= 32 && File.Exists(pv_strFilename)) //Success
