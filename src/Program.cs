@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using HPProgrammableKey.User.Program;
 using System.Threading;
 using Newtonsoft.Json;
